@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PlayerKiller : MonoBehaviour {
+	void OnTriggerEnter ( Collider  aCollider  ){
+		if(aCollider.GetComponent<PlayerLogic>()) aCollider.SendMessage("Die");
+	}
+}
