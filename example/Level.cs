@@ -39,24 +39,23 @@ public class Level
 		Engine.Prefab(shot);
 
 		GameObject runner = new GameObject("RunnerBot");
-		Box(runner, new Vector3(1, 1, 1), new Vector3(0, 0.5f, 0), false);
+		Box(runner, new Vector3(1, 1.8f, 1), new Vector3(0, 0.9f, 0), false);
 		Rigidbody runnerBody = runner.AddComponent<Rigidbody>();
-		runnerBody.drag = 2;
+		runnerBody.drag = 5;
 		runnerBody.constraints = RigidbodyConstraints.FreezeRotation;
 		runner.AddComponent<HexTerrainChild>();
 		Damageable runnerHealth = Enemy(runner, 3);
 		GameObject runnerFeet = Make("RunnerFeet", Vector3.zero, runner.transform);
-		Box(runnerFeet, new Vector3(1, 1, 1), new Vector3(0, 0.5f, 0), true);
+		Box(runnerFeet, new Vector3(1, 1.8f, 1), new Vector3(0, 0.9f, 0), true);
 		runnerFeet.AddComponent<FallDamage>().damageable = runnerHealth;
 		EnemyRunnerBot runnerBot = runner.AddComponent<EnemyRunnerBot>();
 		runnerBot.enemyModel = Model("RunnerModel", runner.transform);
 		runnerBot.deathPrefab = Debris("RunnerDeath");
 		runnerBot.hitPrefab = hitEffect;
-		runnerBot.moveForce = 10;
 		Engine.Prefab(runner);
 
 		GameObject fixBot = new GameObject("FixBot");
-		Box(fixBot, new Vector3(1, 1, 1), Vector3.zero, false);
+		Box(fixBot, new Vector3(1, 1, 1), Vector3.zero, true);
 		fixBot.AddComponent<Rigidbody>().useGravity = false;
 		Enemy(fixBot, 2);
 		fixBot.AddComponent<LiftDamage>();
@@ -75,14 +74,14 @@ public class Level
 		Paint(crate, new Color(0.6f, 0.4f, 0.2f, 1));
 		Engine.Prefab(crate);
 
-		// the patch of hex columns: each transform on its top face, its collider below it; one
-		// column behind the start stands 2 higher, a wall on the enemies' way
+		// the patch of hex columns: each transform on its top face, its collider below it; the
+		// column ahead of the start stands 1 higher, a wall on the enemies' way
 		AudioClip hexMove = Clip("hex-move", 0.3f);
 		for (int q = -2; q <= 2; q++)
 			for (int r = -2; r <= 2; r++)
 				if (System.Math.Abs(q + r) <= 2)
 				{
-					GameObject column = Make("Hex(" + q + "," + r + ")", HexTop(q, r) + (q == -1 && r == 0 ? new Vector3(0, 2, 0) : Vector3.zero), null);
+					GameObject column = Make("Hex(" + q + "," + r + ")", HexTop(q, r) + (q == 1 && r == 0 ? new Vector3(0, 1, 0) : Vector3.zero), null);
 					Box(column, new Vector3(3.7f, 10, 3.2043f), new Vector3(0, -5, 0), false);
 					Paint(column, new Color(0.5f, 0.5f, 0.5f, 1));
 					HexTerrain hex = column.AddComponent<HexTerrain>();
@@ -96,7 +95,7 @@ public class Level
 
 		// the player, facing +x with the camera looking down at the hex ahead; movement, gun and
 		// hex tool wait for the story to activate them
-		GameObject player = level.player = Make("Player", new Vector3(0, 1, 0), null);
+		GameObject player = level.player = Make("Player", HexTop(-1, 0) + new Vector3(0, 1, 0), null);
 		player.transform.eulerAngles = new Vector3(0, 90, 0);
 		player.AddComponent<CharacterController>();
 		player.AddComponent<CharacterMotor>();
@@ -113,16 +112,16 @@ public class Level
 		player.AddComponent<HexTerrainPicker>();
 		player.AddComponent<PlayerCollisionPusher>();
 
-		GameObject eye = Make("Camera", new Vector3(0, 1.8f, 0), player.transform);
+		GameObject eye = Make("Camera", HexTop(-1, 0) + new Vector3(0, 1.8f, 0), player.transform);
 		eye.transform.rotation = Quaternion.Euler(26, 90, 0);
 		eye.AddComponent<Camera>();
 
-		GameObject gun = level.gunModel = Make("GunModel", new Vector3(0.6f, 1.4f, 0.5f), player.transform);
+		GameObject gun = level.gunModel = Make("GunModel", HexTop(-1, 0) + new Vector3(0.6f, 1.4f, 0.5f), player.transform);
 		gun.AddComponent<Animation>();
 		ScreenAnchor anchor = gun.AddComponent<ScreenAnchor>();
 		anchor.goalCorner = 1;
-		anchor.anchorTransform = Make("GunCorner", new Vector3(0.5f, 1.3f, 0.5f), gun.transform).transform;
-		GameObject muzzle = Make("Muzzle", new Vector3(1, 1.5f, 0.5f), gun.transform);
+		anchor.anchorTransform = Make("GunCorner", gun.transform.position + new Vector3(-0.1f, -0.1f, 0), gun.transform).transform;
+		GameObject muzzle = Make("Muzzle", gun.transform.position + new Vector3(0.4f, 0.1f, 0), gun.transform);
 		GunHand gunHand = player.AddComponent<GunHand>();
 		gunHand.weaponModel = gun;
 		gunHand.shootingTransform = muzzle.transform;
@@ -133,7 +132,7 @@ public class Level
 		gunHand.firingSound = Sound(gun, Clip("shot", 0.2f));
 		gunHand.activated = false;
 
-		GameObject tool = level.toolModel = Make("HexToolModel", new Vector3(0.6f, 1.4f, -0.5f), player.transform);
+		GameObject tool = level.toolModel = Make("HexToolModel", HexTop(-1, 0) + new Vector3(0.6f, 1.4f, -0.5f), player.transform);
 		tool.AddComponent<Animation>();
 		HexTerrainManipulator manipulator = player.AddComponent<HexTerrainManipulator>();
 		manipulator.itemModel = tool;
@@ -148,35 +147,35 @@ public class Level
 		hud.chargeSkin = new GUISkin();
 		player.AddComponent<Crosshairs>().crosshairTexture = new Texture { name = "crosshair" };
 
-		// enemies behind the wall, a checkpoint and a watcher to the right, the win zone to the left
-		level.runnerSpawner = Make("RunnerSpawner", HexTop(-2, 0) + new Vector3(0, 0, -1), null).AddComponent<Spawner>();
+		// enemies beyond the wall, a checkpoint and a watcher to the right, the win zone to the left
+		level.runnerSpawner = Make("RunnerSpawner", HexTop(2, 0) + new Vector3(0, 0, -1), null).AddComponent<Spawner>();
 		level.runnerSpawner.spawnedObject = runner;
-		level.fixBotSpawner = Make("FixBotSpawner", HexTop(-2, 0) + new Vector3(0, 1, 0.8f), null).AddComponent<Spawner>();
+		level.fixBotSpawner = Make("FixBotSpawner", HexTop(2, 0) + new Vector3(0, 0.8f, 0.8f), null).AddComponent<Spawner>();
 		level.fixBotSpawner.spawnedObject = fixBot;
 
-		GameObject checkpoint = Make("Checkpoint", HexTop(1, -2) + new Vector3(0, 1, 0), null);
+		GameObject checkpoint = Make("Checkpoint", HexTop(0, -2) + new Vector3(0, 1, 0), null);
 		Sound(checkpoint, Clip("checkpoint", 1));
 		level.checkpoint = checkpoint.AddComponent<Checkpoint>();
 
-		level.watcher = Make("Watcher", HexTop(2, -2) + new Vector3(0, 1, 0), null);
+		level.watcher = Make("Watcher", HexTop(1, -2) + new Vector3(0, 1, 0), null);
 		level.watcher.AddComponent<PlayerWatcher>();
 
 		GameObject killer = Make("PlayerKiller", new Vector3(0, -45, 0), null);
 		Box(killer, new Vector3(100, 10, 100), Vector3.zero, true);
 		killer.AddComponent<PlayerKiller>();
 
-		GameObject winZone = Make("WinZone", HexTop(-1, 2) + new Vector3(0, 1, 0), null);
+		GameObject winZone = Make("WinZone", HexTop(-2, 2) + new Vector3(0, 1, 0), null);
 		Box(winZone, new Vector3(2, 2, 2), Vector3.zero, true);
 		winZone.AddComponent<StoryActionTrigger>().action = winZone.AddComponent<StoryActionWinLevel>();
 
-		// a hidden beacon ahead that the story shows
-		level.beacon = Make("Beacon", HexTop(2, 0) + new Vector3(0, 3, 0), null);
+		// a hidden beacon that the story shows
+		level.beacon = Make("Beacon", HexTop(2, -1) + new Vector3(0, 3, 0), null);
 		level.beacon.AddComponent<Animation>();
 		level.beacon.AddComponent<AnimLooper>();
 		Paint(level.beacon, new Color(1, 1, 0, 1)).enabled = false;
 
 		// the story: intro sound, music, player, gun, hex tool, enemies, beacon, a crate
-		GameObject story = Make("Story", HexTop(0, 1) + new Vector3(-1.85f, 2, 0), null);
+		GameObject story = Make("Story", HexTop(-1, 1) + new Vector3(-1.85f, 2, 0), null);
 		StoryActionPlaySound intro = story.AddComponent<StoryActionPlaySound>();
 		intro.autoTrigger = true;
 		intro.clip = Clip("intro", 1);

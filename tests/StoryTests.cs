@@ -18,7 +18,7 @@ public class StoryTests
 		Assert.Single(Play.Alive<EnemyRunnerBot>());
 		Assert.Single(Play.Alive<EnemyFixBot>());
 		Assert.True(level.beacon.GetComponent<Renderer>().enabled);
-		Assert.Single(Play.Alive<Rigidbody>().Where(body => body.name == "Crate(Clone)"));
+		Assert.Single(Play.Alive<Rigidbody>(), body => body.name == "Crate(Clone)");
 		Play.Frames(10, "Vertical=1");
 		Assert.True(level.player.transform.position.x > 1);
 	}
