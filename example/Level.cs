@@ -82,7 +82,7 @@ public class Level
 				if (System.Math.Abs(q + r) <= 2)
 				{
 					GameObject column = Make("Hex(" + q + "," + r + ")", HexTop(q, r) + (q == 1 && r == 0 ? new Vector3(0, 1, 0) : Vector3.zero), null);
-					Box(column, new Vector3(3.7f, 10, 3.2043f), new Vector3(0, -5, 0), false);
+					Box(column, new Vector3(3.7f, 30, 3.2043f), new Vector3(0, -15, 0), false);
 					Paint(column, new Color(0.5f, 0.5f, 0.5f, 1));
 					HexTerrain hex = column.AddComponent<HexTerrain>();
 					hex.terrainTransform = column.transform;
@@ -150,7 +150,7 @@ public class Level
 		// enemies beyond the wall, a checkpoint and a watcher to the right, the win zone to the left
 		level.runnerSpawner = Make("RunnerSpawner", HexTop(2, 0) + new Vector3(0, 0, -1), null).AddComponent<Spawner>();
 		level.runnerSpawner.spawnedObject = runner;
-		level.fixBotSpawner = Make("FixBotSpawner", HexTop(2, 0) + new Vector3(0, 0.8f, 0.8f), null).AddComponent<Spawner>();
+		level.fixBotSpawner = Make("FixBotSpawner", HexTop(2, 0) + new Vector3(0, 0.6f, 0.8f), null).AddComponent<Spawner>();
 		level.fixBotSpawner.spawnedObject = fixBot;
 
 		GameObject checkpoint = Make("Checkpoint", HexTop(0, -2) + new Vector3(0, 1, 0), null);
