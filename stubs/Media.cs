@@ -63,6 +63,7 @@ namespace UnityEngine
 
 		public void Play(string animName) { playing = animName; }
 		public void CrossFade(string animName, float fadeLength) { playing = animName; }
+		// The placeholder clips have no length, so a queued state never comes up: the faded one stays.
 		public void CrossFadeQueued(string animName, float fadeLength) { }
 		public bool IsPlaying(string animName) { return playing == animName; }
 	}

@@ -12,9 +12,9 @@ public class StoryTests
 	{
 		Level level = Level.Build();
 		AudioSource music = level.player.GetComponent<PlayerLogic>().musicPlayer;
-		var sounds = Play.Frames(50, "Vertical=1");
+		var sounds = Play.Frames(50, "Vertical=1", "Fire1", "Fire2");
 		Assert.Equal(0.5f, music.volume);
-		sounds.AddRange(Play.Frames(50, "Vertical=1"));
+		sounds.AddRange(Play.Frames(50, "Vertical=1", "Fire1", "Fire2"));
 		Assert.Equal(new[] { "sound: intro", "sound: music" }, sounds.Where(l => l.StartsWith("sound")));
 		Assert.Equal(1f, music.volume);
 		Assert.Equal(-3.7, level.player.transform.position.x, 1);
