@@ -26,7 +26,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public float distance;
-		public Vector3 point;
 	}
 
 	public class Collision
@@ -265,8 +264,7 @@ namespace UnityEngine
 				}
 				if (near > far || far < 0 || near > distance || (near < 0 && !countInside))
 					continue;
-				float at = System.Math.Max(near, 0);
-				hits.Add(new RaycastHit { collider = c, distance = at, point = origin + direction * at });
+				hits.Add(new RaycastHit { collider = c, distance = System.Math.Max(near, 0) });
 			}
 			return hits.ToArray();
 		}
