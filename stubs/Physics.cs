@@ -134,8 +134,9 @@ namespace UnityEngine
 				velocity += (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * Time.deltaTime;
 				velocity *= Mathf.Max(0, 1 - drag * Time.deltaTime);
 				transform.position += velocity * Time.deltaTime;
+				List<Collider> others = Physics.Colliders();
 				foreach (Collider own in gameObject.GetComponentsInChildren(typeof(Collider)))
-					foreach (Collider other in Physics.Colliders())
+					foreach (Collider other in others)
 						if (own.solid && other.solid && !(other.body && !other.body.isKinematic) && Physics.Separate(own, other, out Vector3 push))
 						{
 							transform.position += push;
