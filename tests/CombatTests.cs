@@ -68,4 +68,20 @@ public class CombatTests
 		Assert.Single(Play.Alive<SelfDestructor>(), effect => effect.name == "Explosion(Clone)");
 		Assert.Single(Play.Alive<SelfDestructor>(), effect => effect.name == "FixBotDeath(Clone)");
 	}
+
+	[Fact]
+	public void TheFixBotClimbsAsSoonAsAHexStandsBetweenItAndThePlayer()
+	{
+		Level level = Play.Start(140);
+		EnemyFixBot bot = Play.Alive<EnemyFixBot>().Single();
+		Play.Frames(30, "Vertical=-1");
+		Play.Frames(30);
+		Play.Frames(1, "Fire2");
+		Play.Frames(30);
+		bot.transform.position = Level.HexTop(0, 0) + new Vector3(0, 0.5f, 0);
+		Play.Frames(20);
+		Assert.Equal(5, level.Hex(-1, 0).transform.position.y, 1);
+		Assert.Equal(0, bot.transform.position.x, 1);
+		Assert.True(bot.transform.position.y > 0.8f);
+	}
 }

@@ -28,7 +28,7 @@ public class EnemyFixBot : MonoBehaviour
 		RaycastHit moveRayInfo = new RaycastHit();
 		
 		// Tell him to climb the wall!
-		if ((Physics.Raycast(moveRay, out moveRayInfo, Vector3.Distance(transform.position, toPlayer))) && 
+		if ((Physics.Raycast(moveRay, out moveRayInfo, Vector3.Distance(transform.position, playerPos))) && 
 			(moveRayInfo.collider.GetComponent(typeof(HexTerrain))))
 			moveVec = Vector3.up * Time.deltaTime * moveForce;
 	
