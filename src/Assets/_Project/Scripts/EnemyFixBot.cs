@@ -16,16 +16,15 @@ public class EnemyFixBot : MonoBehaviour
 	
 	void FixedUpdate()
 	{
-		Vector3 playerPos = new Vector3();
-		playerPos = GameManager.Singleton().PlayerPos();
+		Vector3 playerPos = GameManager.Singleton().PlayerPos();
 		
 		Vector3 toPlayer = new Vector3(playerPos.x - transform.position.x, playerPos.y  - transform.position.y, playerPos.z - transform.position.z).normalized;
 		
-		Vector3 moveVec = new Vector3(toPlayer.x, toPlayer.y, toPlayer.z) * moveForce * Time.deltaTime;
+		Vector3 moveVec = toPlayer * moveForce * Time.deltaTime;
 		
 		// If the enemy ends up walking towards a wall..
 		Ray moveRay = new Ray(transform.position, toPlayer);
-		RaycastHit moveRayInfo = new RaycastHit();
+		RaycastHit moveRayInfo;
 		
 		// Tell him to climb the wall!
 		if ((Physics.Raycast(moveRay, out moveRayInfo, Vector3.Distance(transform.position, playerPos))) && 

@@ -29,17 +29,16 @@ public class EnemyRunnerBot : MonoBehaviour
 	
 	void FixedUpdate()
 	{
-		Vector3 playerPos = new Vector3();
-		playerPos = GameManager.Singleton().PlayerPos();
+		Vector3 playerPos = GameManager.Singleton().PlayerPos();
 		
 		Vector3 toPlayer = new Vector3(playerPos.x - transform.position.x, 0, playerPos.z - transform.position.z).normalized;
 		
-		Vector3 moveVec = new Vector3(toPlayer.x, toPlayer.y, toPlayer.z) * moveForce;
+		Vector3 moveVec = toPlayer * moveForce;
 		
 		// If we end up next to a hex tile..
 		Vector3 rayOrigin = transform.position; rayOrigin.y += 0.05f;
 		Ray moveRay = new Ray(rayOrigin , toPlayer);
-		RaycastHit moveRayInfo = new RaycastHit();
+		RaycastHit moveRayInfo;
 		
 		// Climb!
 		if ((Physics.Raycast(moveRay, out moveRayInfo, 2)) && (moveRayInfo.collider.GetComponent(typeof(HexTerrain))))
