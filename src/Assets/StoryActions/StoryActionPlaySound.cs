@@ -9,7 +9,7 @@ public class StoryActionPlaySound : StoryAction
 
 	public StoryActionPlaySound()
 	{
-		finishTime = (0-1000);
+		finishTime = -1000;
 	}
 
 	public virtual void Update()

@@ -7,7 +7,7 @@ public class StoryActionTrigger : MonoBehaviour
 	
 	public virtual void OnTriggerEnter ( Collider aCollider )
 	{
-		if ( (PlayerLogic)aCollider.GetComponent(typeof(PlayerLogic)) )
+		if ( aCollider.GetComponent(typeof(PlayerLogic)) )
 			action.RunAction();
 	}
 
