@@ -134,12 +134,12 @@ public class HexTerrain : MonoBehaviour {
 		
 		Random.seed = (int)Time.time;
 		
-		foreach (HexTerrain theCurUpTerrain in theBurstTable.Values) {
-			if (theCurUpTerrain && theCurUpTerrain != this) {
+		foreach (HexTerrain theCurDownTerrain in theBurstTable.Values) {
+			if (theCurDownTerrain && theCurDownTerrain != this) {
 				
 				float theWaitTime = 7.5f * Random.value;
 				
-				theCurUpTerrain.StartCoroutine(theCurUpTerrain.MoveDown(theWaitTime));
+				theCurDownTerrain.StartCoroutine(theCurDownTerrain.MoveDown(theWaitTime));
 			}
 		}
 	}
@@ -267,9 +267,7 @@ public class HexTerrain : MonoBehaviour {
 	void  DetachChildrenForMoveVel ( Vector3  aMoveVelocity  ){
 		bool theIsUp = aMoveVelocity.y > 0;
 		
-		foreach (object theCurChild in hexChildren) {
-			HexTerrainChild theHexChild = theCurChild as HexTerrainChild;
-			
+		foreach (HexTerrainChild theHexChild in hexChildren) {
 			if(theHexChild.RemoveParentTerrain(this)) {
 				if(theIsUp) {
 					Random.seed = (int)Time.time;
@@ -340,9 +338,9 @@ public class HexTerrain : MonoBehaviour {
 			RaycastHit[] theHits = Physics.RaycastAll(theDownRay, 200.0f);
 			
 			foreach (RaycastHit theCurHit in theHits) {
-				HexTerrain theHexChild = theCurHit.collider.GetComponent<HexTerrain>();
+				HexTerrain theHexTerrain = theCurHit.collider.GetComponent<HexTerrain>();
 				
-				if(theHexChild) aTable[theCurSearchVec] = theHexChild;
+				if(theHexTerrain) aTable[theCurSearchVec] = theHexTerrain;
 			}
 		}
 	
