@@ -21,25 +21,25 @@ public class ScreenAnchor : MonoBehaviour
 	// at level start we move the thing to its goal screen corner
 	public virtual void Start()
 	{
-		Vector3 cameraTopLeft = Vector3.zero;
-		cameraTopLeft.z = transform.position.z - Camera.main.transform.position.z;
+		Vector3 screenCorner = Vector3.zero;
+		screenCorner.z = transform.position.z - Camera.main.transform.position.z;
 		
-		Vector3 desiredWorldPos = new Vector3();
+		Vector3 desiredWorldPos;
 		if (goalCorner == goalCornerTopRight)
 		{
-			cameraTopLeft.x = Camera.main.pixelWidth;
-			cameraTopLeft.y = Camera.main.pixelHeight;
-			desiredWorldPos = Camera.main.ScreenToWorldPoint(cameraTopLeft);
+			screenCorner.x = Camera.main.pixelWidth;
+			screenCorner.y = Camera.main.pixelHeight;
+			desiredWorldPos = Camera.main.ScreenToWorldPoint(screenCorner);
 		}
 		else if (goalCorner == goalCornerTopLeft)
 		{
-			cameraTopLeft.x = 0;
-			cameraTopLeft.y = Camera.main.pixelHeight;
-			desiredWorldPos = Camera.main.ScreenToWorldPoint(cameraTopLeft);
+			screenCorner.x = 0;
+			screenCorner.y = Camera.main.pixelHeight;
+			desiredWorldPos = Camera.main.ScreenToWorldPoint(screenCorner);
 		}
 		else
 		{
-			desiredWorldPos = Camera.main.ScreenToWorldPoint(cameraTopLeft);
+			desiredWorldPos = Camera.main.ScreenToWorldPoint(screenCorner);
 		}
 
 		Vector3 delta = desiredWorldPos - anchorTransform.position;
