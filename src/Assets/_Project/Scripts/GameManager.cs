@@ -39,13 +39,13 @@ public class GameManager
 	
 	public void RestorePlayerHealthAndCharge() 
 	{
-		var playerDamage = (Damageable)playerObject.GetComponent(typeof(Damageable));
+		var playerDamageable = (Damageable)playerObject.GetComponent(typeof(Damageable));
 		var hexMan = (HexTerrainManipulator)playerObject.GetComponent(typeof(HexTerrainManipulator));
 		
 		// Makes sure it doesn't display useless warning if health/charge is already at max
-		if (!playerDamage.FullHealth() || !hexMan.FullCharge())
+		if (!playerDamageable.FullHealth() || !hexMan.FullCharge())
 		{
-			playerDamage.RestoreHealth();
+			playerDamageable.RestoreHealth();
 			hexMan.RestoreCharge();
 			
 			var hud = (HUD)playerObject.GetComponent(typeof(HUD));
